@@ -1,0 +1,10 @@
+using UnityEngine;
+
+using DG.Tweening;
+
+/// <summary>
+/// Base type for enemy general gear.
+/// </summary>
+public class EnemyEquip:Equipment
+{
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+namespace TalriZo
+{
+    public class ToastUtils
+    {
+        public static void showToast(string text)
+        {
+            // Android creates and shows toasts only on the UI thread, so the call is posted there
+            // instead of running on Unity's thread.
+            CymevanContext.GetInstance().RunOnUIThread(new AndroidJavaRunnable(() =>
+            {
+                AndroidJavaClass toastClass = new AndroidJavaClass("android.widget.Toast");
+                AndroidJavaObject toast = toastClass.CallStatic<AndroidJavaObject>("makeText",
+                    CymevanContext.GetInstance().GetActivity(), text, toastClass.GetStatic<int>("LENGTH_SHORT"));
+                toast.Call("show");
+            }));
+        }
+    }
+}
