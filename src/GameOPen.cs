@@ -1,6 +1,7 @@
 using System.Collections;
 using UnityEngine;
 using HykbSingleFcm;
+using TalriZo;
 using UnityEngine.SceneManagement;
 
 public class GameOPen : MonoBehaviour
