@@ -233,7 +233,7 @@ public class GameManager : MonoBehaviour
                 player.horseDefine =  model.GetHorse(horseid); 
                 player.horseDefine.horse.character = player;
                 player.HorseSp.sprite = view.horseSprites[horseid];
-                // Horse ids that have their own tail sprite map to tail slots 1 to 6. All others
+                // Horse ids that have their own tail sprite map to tail slots 1 to 9. All others
                 // use tail 0.
                 switch (horseid)
                 {
@@ -254,6 +254,15 @@ public class GameManager : MonoBehaviour
                         break;
                     case 11:
                         player.HorseTailSp.sprite = view.horseTailSprites[6];
+                        break;
+                    case 12:
+                        player.HorseTailSp.sprite = view.horseTailSprites[7];
+                        break;
+                    case 13:
+                        player.HorseTailSp.sprite = view.horseTailSprites[8];
+                        break;
+                    case 14:
+                        player.HorseTailSp.sprite = view.horseTailSprites[9];
                         break;
                     default:
                          player.HorseTailSp.sprite = view.horseTailSprites[0];
@@ -3542,7 +3551,7 @@ public class GameManager : MonoBehaviour
                 if(ememy!=null)
                 {
                     SoundManager.instance.PlaySound(8);
-                    GameObject.Instantiate(view.neff).transform.position = player.transform.position;
+                    GameObject.Instantiate(view.neff).transform.position = ememy.transform.position;
                 }
                 break;
             case 4:

@@ -1,0 +1,5 @@
+public enum Sex
+{
+    Man,
+    Woman
+}
