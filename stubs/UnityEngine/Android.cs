@@ -15,11 +15,8 @@ namespace UnityEngine
     {
         internal readonly string className;
 
-        public AndroidJavaObject(string className, params object[] args)
-        {
-            this.className = className;
-            Report("new", args);
-        }
+        public AndroidJavaObject(string className, params object[] args) : this(className) => Report("new", args);
+        AndroidJavaObject(string className) { this.className = className; }
 
         void Report(string member, object[] args) =>
             Console.WriteLine("[android] " + className + "." + member + "(" + string.Join(", ", (args ?? new object[] { null }).Select(a => a ?? "null")) + ")");
@@ -27,7 +24,7 @@ namespace UnityEngine
         T Answer<T>(string member, object[] args)
         {
             Report(member, args);
-            return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(typeof(T).Name + " from " + member) : default;
+            return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject("(" + className + "." + member + ")") : default;
         }
 
         public void Call(string methodName, params object[] args) => Report(methodName, args);
@@ -40,7 +37,7 @@ namespace UnityEngine
 
     public class AndroidJavaClass : AndroidJavaObject
     {
-        public AndroidJavaClass(string className) : base(className) { }
+        public AndroidJavaClass(string className) : base(className, new object[0]) { }
     }
 
     public class AndroidJavaProxy

@@ -23,7 +23,7 @@ namespace UnityEngine
         static readonly Dictionary<string, Object> resources = new Dictionary<string, Object>();
         static readonly List<(Object obj, float at)> destroys = new List<(Object, float)>();
         static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
-        static readonly List<(string message, Vector2 point)> pointerEvents = new List<(string, Vector2)>();
+        static readonly List<Action> inputs = new List<Action>();
         static GameObject pressed;
         static int? pendingScene;
         static bool inFrame, building;
@@ -55,7 +55,7 @@ namespace UnityEngine
         {
             Unload();
             time = 0; frameCount = 0; Time.timeScale = 1f; LoadedScene = -1; pendingScene = null;
-            QuitRequested = false; ErrorCount = 0; pressed = null; pointerEvents.Clear();
+            QuitRequested = false; ErrorCount = 0; pressed = null; inputs.Clear();
             PlayerPrefs.Reload();
         }
 
@@ -95,15 +95,26 @@ namespace UnityEngine
             roots.Clear(); coroutines.Clear(); destroys.Clear();
         }
 
-        /// <summary>Runs one frame: pointer messages, Start, Update, coroutines, tweens, OnGUI, then Destroy and scene loads.</summary>
+        /// <summary>Runs one frame whose input (a tap's message, a button's click) runs first.</summary>
+        public static void Step(Action input)
+        {
+            inputs.Add(input);
+            Step();
+        }
+
+        /// <summary>Runs one frame: input, Start, Update, coroutines, tweens, OnGUI, then Destroy and scene loads.</summary>
         public static void Step()
         {
             inFrame = true;
             frameCount++;
             Time.deltaTime = FrameTime * Time.timeScale;
             time += Time.deltaTime;
-            foreach (var (message, point) in pointerEvents.ToList()) Pointer(message, point);
-            pointerEvents.Clear();
+            foreach (var input in inputs.ToList())
+            {
+                try { input(); }
+                catch (Exception e) { Report(e is TargetInvocationException t ? t.InnerException : e); }
+            }
+            inputs.Clear();
             var live = Behaviours();
             foreach (var b in live) if (!b.started && Alive(b)) { b.started = true; Send(b, "Start"); }
             foreach (var b in live) if (Alive(b)) Send(b, "Update");
@@ -134,17 +145,11 @@ namespace UnityEngine
         }
 
         /// <summary>The player's finger touches a world point: OnMouseDown on the collider under it, then one frame.</summary>
-        public static void Press(Vector2 world) => PointerFrame("OnMouseDown", world);
+        public static void Press(Vector2 world) => Step(() => Pointer("OnMouseDown", world));
         /// <summary>The finger moves to a world point: OnMouseDrag on the pressed collider, then one frame.</summary>
-        public static void Drag(Vector2 world) => PointerFrame("OnMouseDrag", world);
+        public static void Drag(Vector2 world) => Step(() => Pointer("OnMouseDrag", world));
         /// <summary>The finger lifts at a world point: OnMouseUp on the pressed collider, then one frame.</summary>
-        public static void Release(Vector2 world) => PointerFrame("OnMouseUp", world);
-
-        static void PointerFrame(string message, Vector2 world)
-        {
-            pointerEvents.Add((message, world));
-            Step();
-        }
+        public static void Release(Vector2 world) => Step(() => Pointer("OnMouseUp", world));
 
         static void Pointer(string message, Vector2 world)
         {
@@ -161,11 +166,7 @@ namespace UnityEngine
         }
 
         /// <summary>A key goes down for one frame.</summary>
-        public static void Key(KeyCode key)
-        {
-            Input.keysDown.Add(key);
-            Step();
-        }
+        public static void Key(KeyCode key) => Step(() => Input.keysDown.Add(key));
 
         /// <summary>Every object of the loaded scene, parents before children.</summary>
         public static IEnumerable<GameObject> AllObjects()
