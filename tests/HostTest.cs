@@ -18,6 +18,8 @@ public abstract class HostTest : IDisposable
     protected HostTest()
     {
         File.Delete("PlayerPrefs.json");
+        // No server listens on this port: web requests fail at once, as with no signal.
+        Environment.SetEnvironmentVariable("UNITY_WEB_REQUEST_HOST", "http://127.0.0.1:9");
         Scenes.Register();
         Engine.Reset();
         UnityEngine.Random.InitState(7);
