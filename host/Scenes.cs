@@ -137,7 +137,8 @@ public static class Scenes
         var notification = With<Notification>("Notification");
         var style = Picture("NotificationStyle", null);
         Label("Text", style.transform);
-        notification.style = new[] { Engine.Asset(style.gameObject), style.gameObject };
+        var styleAsset = Engine.Asset(style.gameObject);
+        notification.style = new[] { styleAsset, styleAsset };
         notification.sound = new[] { new AudioClip("notice") };
         notification.colors = new[] { Color.white };
 
@@ -210,6 +211,8 @@ public static class Scenes
         view.upPanel = Obj("UpPanel", canvas);
         view.YearText = Picture("YearText", view.upPanel.transform);
         view.StepText = Picture("StepText", view.upPanel.transform);
+        view.YearText.sprite = view.numSprites[1];
+        view.StepText.sprite = view.numSprites[5];
         view.addSpeddButtonImg = Picture("AddSpeedButton", view.upPanel.transform);
         view.DownUImon = Obj("DownUI", canvas);
         view.dowmPanel = Obj("DownPanel", view.DownUImon.transform);

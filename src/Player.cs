@@ -67,13 +67,13 @@ public class Player : Character
 
     /// <summary>
     /// Def/10 + hero level + cloth Def/10 x (1 + cloth level/5), truncated to 1..60, less the
-    /// stamina lost (at least 1 left).
+    /// stamina lost (at least 1 left, at most the maximum).
     /// </summary>
     public void ReCountDef()
     {
         float def = characterDefine.Def / 10.0f + Level(exp) + clothDefine.Def / 10.0f * (1 + Level(clothExp) / 5.0f);
         battleDefMax = Mathf.Clamp((int)def, 1, 60);
-        battleDef = Mathf.Max(battleDefMax - battleDefLoss, 1);
+        battleDef = Mathf.Clamp(battleDefMax - battleDefLoss, 1, battleDefMax);
         ShowDefNum();
     }
 
