@@ -39,6 +39,10 @@ public class RunRulesTests : HostTest
         Assert.Equal(hero.battleDefMax - 5, hero.battleDef);
         Assert.Equal("num" + hero.battleDef, hero.DefSp.sprite.name);
 
+        hero.battleDefLoss = -4;
+        hero.ReCountDef();
+        Assert.Equal(hero.battleDefMax, hero.battleDef);
+
         hero.characterDefine.Def = 600;
         hero.battleDefLoss = 99;
         hero.ReCountDef();
