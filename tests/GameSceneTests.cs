@@ -19,6 +19,7 @@ public class GameSceneTests : HostTest
         StartGame(LiuBei, ZhugeLiang);
         var hero = Model.playerList[0];
         hero.weaponDefine = Model.GetWeapon(1);
+        hero.horseDefine = Model.GetHorse(14);
         hero.exp = 120;
         hero.weaponExp = 250;
         hero.battleDefLoss = 3;
@@ -37,6 +38,7 @@ public class GameSceneTests : HostTest
         Assert.Equal((3, 6, 1, 120, 250), (Model.whichYear, Model.step, loaded.weaponDefine.ID, loaded.exp, loaded.weaponExp));
         Assert.IsType<Weapon02>(loaded.weaponDefine.weapon);
         Assert.Same(loaded, loaded.weaponDefine.weapon.character);
+        Assert.Equal("horseTail9", loaded.HorseTailSp.sprite.name);
         Assert.Equal(loaded.battleDefMax - 3, loaded.battleDef);
         Assert.Equal("普通状态", Model.gameState);
     }

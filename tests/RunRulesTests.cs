@@ -94,4 +94,15 @@ public class RunRulesTests : HostTest
         var enemy = Model.enemyList[0];
         Assert.Equal((int)System.Math.Min(30, enemy.characterDefine.Atk / 20f * (24 / 18f) * hardLevel), enemy.battleAtk);
     }
+
+    [Fact]
+    public void AnEnemyDebuffLandsOnItsTarget()
+    {
+        StartGame(0);
+        Game.AddEnemy();
+        Run("wait 0.6");
+        var hero = Model.playerList[0];
+        Game.ShowEnemyBuff(Model.enemyList[0], hero, 3);
+        Assert.Equal(hero.transform.position, GameObject.Find("Neff(Clone)").transform.position);
+    }
 }
