@@ -51,9 +51,9 @@ namespace UnityEngine
     /// <summary>An orthographic camera: screen pixels map to world units plainly around its position.</summary>
     public class Camera : Behaviour
     {
-        public float orthographicSize = 6f;
+        const float OrthographicSize = 6f;
         public static Camera main => GameObject.Find("Main Camera")?.GetComponent<Camera>();
-        float UnitsPerPixel => 2f * orthographicSize / Screen.height;
+        static float UnitsPerPixel => 2f * OrthographicSize / Screen.height;
 
         public Vector3 ScreenToWorldPoint(Vector3 p) => new Vector3(
             transform.position.x + (p.x - Screen.width / 2f) * UnitsPerPixel,
@@ -68,7 +68,6 @@ namespace UnityEngine
 
     public class Collider2D : Behaviour
     {
-        public Vector2 offset;
         internal virtual bool Holds(Vector2 point) => false;
     }
 
@@ -77,7 +76,7 @@ namespace UnityEngine
         public Vector2 size = new Vector2(1f, 1f);
         internal override bool Holds(Vector2 p)
         {
-            var c = transform.position + (Vector3)offset;
+            var c = transform.position;
             return Math.Abs(p.x - c.x) <= size.x / 2f && Math.Abs(p.y - c.y) <= size.y / 2f;
         }
     }
@@ -150,7 +149,7 @@ namespace UnityEngine
         public static void OpenURL(string url) => Console.WriteLine("Application.OpenURL " + url);
     }
 
-    public enum EventType { Layout, Repaint }
+    public enum EventType { Repaint }
     public class Event
     {
         public EventType type;
@@ -188,13 +187,12 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        Material own;
-        public Material sharedMaterial;
+        Material shared, own;
         /// <summary>Reading it makes this renderer's own copy of the shared material.</summary>
         public Material material
         {
-            get => own ??= new Material { name = sharedMaterial?.name, color = sharedMaterial?.color ?? Color.white };
-            set { sharedMaterial = value; own = null; }
+            get => own ??= new Material { name = shared?.name, color = shared?.color ?? Color.white };
+            set { shared = value; own = null; }
         }
     }
 
