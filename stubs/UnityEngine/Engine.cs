@@ -162,7 +162,7 @@ namespace UnityEngine
             }
             var target = pressed;
             if (message == "OnMouseUp") pressed = null;
-            if (target) foreach (var b in target.Components.OfType<MonoBehaviour>().ToList()) Send(b, message);
+            if (target) foreach (var b in target.GetComponents<MonoBehaviour>()) Send(b, message);
         }
 
         /// <summary>A key goes down for one frame.</summary>
@@ -181,7 +181,7 @@ namespace UnityEngine
         }
 
         static List<MonoBehaviour> Behaviours() =>
-            AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.Components.OfType<MonoBehaviour>()).Where(b => b.enabled).ToList();
+            AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<MonoBehaviour>()).Where(b => b.enabled).ToList();
 
         static bool Alive(MonoBehaviour b) => !b.destroyed && b.enabled && b.gameObject.activeInHierarchy;
 
@@ -223,13 +223,13 @@ namespace UnityEngine
         internal static void Activated(GameObject go)
         {
             if (!go.activeInHierarchy) return;
-            foreach (var c in go.Components) Wake(c);
+            foreach (var c in go.GetComponents<Component>()) Wake(c);
             foreach (Transform child in go.transform) Activated(child.gameObject);
         }
 
         internal static void Deactivated(GameObject go)
         {
-            foreach (var b in go.Components.OfType<MonoBehaviour>())
+            foreach (var b in go.GetComponents<MonoBehaviour>())
             {
                 if (b.awoken && b.enabled) Send(b, "OnDisable");
                 coroutines.ForEach(c => c.done |= c.owner == b);

@@ -101,10 +101,9 @@ namespace UnityEngine
         static void Collect<T>(GameObject go, List<T> found)
         {
             if (!go.activeInHierarchy) return;
-            found.AddRange(go.components.Where(c => !c.destroyed).OfType<T>());
+            found.AddRange(go.GetComponents<T>());
             foreach (Transform child in go.transform) Collect(child.gameObject, found);
         }
-        internal IEnumerable<Component> Components => components.Where(c => !c.destroyed).ToList();
 
         /// <summary>Finds an active object by name in the loaded scene.</summary>
         public static GameObject Find(string name) =>

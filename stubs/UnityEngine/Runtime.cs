@@ -85,7 +85,7 @@ namespace UnityEngine
     {
         /// <summary>The active 2D colliders that hold the point, in scene order.</summary>
         public static Collider2D[] OverlapPointAll(Vector2 point) =>
-            Engine.AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.Components.OfType<Collider2D>())
+            Engine.AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Collider2D>())
                 .Where(c => c.enabled && c.Holds(point)).ToArray();
     }
 
