@@ -15,7 +15,7 @@ public class Player : Character
     public int weaponExp;
     public int clothExp;
     public int horseExp;
-    // Experience gained in the current battle; BExpToExp keeps it.
+    // The whole experience during a battle: IntoBattle copies exp, AddExp adds to it, BExpToExp keeps it.
     public int bexp;
     public int bweaponExp;
     public int bclothExp;

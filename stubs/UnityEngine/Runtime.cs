@@ -104,7 +104,6 @@ namespace UnityEngine
         static string Get(string key, string type) => values.TryGetValue(key, out var v) && v[0] == type ? v[1] : null;
 
         public static bool HasKey(string key) => values.ContainsKey(key);
-        public static void DeleteKey(string key) { if (values.Remove(key)) Save(); }
         public static void SetInt(string key, int value) => Set(key, "int", value.ToString());
         public static int GetInt(string key, int defaultValue = 0) => Get(key, "int") is string v ? int.Parse(v) : defaultValue;
         public static void SetFloat(string key, float value) => Set(key, "float", value.ToString("R"));
@@ -209,16 +208,15 @@ namespace UnityEngine
         public AudioClip(string name) { this.name = name; }
     }
 
-    /// <summary>Plays nothing; remembers what it was told to play.</summary>
+    /// <summary>Plays nothing; remembers whether it was told to play its clip.</summary>
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
         public float volume = 1f;
         public bool isPlaying { get; private set; }
-        public AudioClip lastOneShot { get; private set; }
         public void Play() => isPlaying = true;
         public void Stop() => isPlaying = false;
-        public void PlayOneShot(AudioClip oneShot) => lastOneShot = oneShot;
+        public void PlayOneShot(AudioClip oneShot) { }
     }
 }
 
