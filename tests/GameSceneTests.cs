@@ -1,4 +1,3 @@
-using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -8,9 +7,7 @@ public class GameSceneTests : HostTest
 {
     const int LiuBei = 0, GuanYu = 3, ZhangFei = 4, ZhugeLiang = 8;
 
-    static string At(Vector3 p) => string.Format(CultureInfo.InvariantCulture, "{0} {1}", p.x, p.y);
     static void Tap(Component c) => Run("tap " + At(c.transform.position));
-    static void Drag(Component from, Component to) => Run("drag " + At(from.transform.position) + " " + At(to.transform.position));
     static bool Shown(string prefab) => View.canvas.Cast<Transform>().Any(t => t.name == prefab + "(Clone)");
 
     [Fact]

@@ -38,6 +38,9 @@ public abstract class HostTest : IDisposable
         foreach (var command in commands) Program.Execute(command);
     }
 
+    protected static string At(Vector3 p) => string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0} {1}", p.x, p.y);
+    protected static void Drag(Component from, Component to) => Run("drag " + At(from.transform.position) + " " + At(to.transform.position));
+
     /// <summary>Loads a scene as the engine does and lets its first frame run.</summary>
     protected static void Load(int scene)
     {

@@ -101,13 +101,12 @@ public class RunRulesTests : HostTest
         StartGame(0, 8);
         Run("click OpenWuQiDian");
         var icon = View.weaponIcoms[0];
-        string at(Vector3 p) => string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0} {1}", p.x, p.y);
         for (int i = 0; i < Model.weaponDic.Length; i++)
             foreach (var hero in Model.playerList)
             {
                 (icon.whichOne, Model.step) = (i, 5);
                 icon.gameObject.SetActive(true);
-                Run("drag " + at(icon.transform.position) + " " + at(hero.transform.position));
+                Drag(icon, hero);
                 Assert.True(Model.weaponDic[i].Type == hero.characterDefine.Type == (hero.weaponDefine.ID == i), Model.weaponDic[i].Name);
             }
     }
