@@ -847,7 +847,7 @@ public class GameManager : MonoBehaviour
         // The new year's steps are year+4, capped at 12. Moving into year 5 gives 9, and year 8
         // onward gives 12.
         model.step = Mathf.Min(model.whichYear+4,12);
-        view.YearText.sprite = view.numSprites[model.whichYear];
+        view.YearText.sprite = view.numSprites[Mathf.Min(model.whichYear,60)];
         view.StepText.sprite = view.numSprites[model.step];
 
         // Passing year 60 ends the run through the lose panel, which shows the ending text for
@@ -1412,7 +1412,6 @@ public class GameManager : MonoBehaviour
             if(colliders[i].GetComponent<Player>())
             {
                 Player player = colliders[i].GetComponent<Player>();
-                player.weaponExp = 0;
                 // Within each block of 6 weapon indices, positions 0 to 2 are Wu weapons and 3 to
                 // 5 are Wen weapons. Index 8 gives 2, a Wu weapon.
                 int whichsex = weaponIcom.whichOne%6; 
@@ -1438,6 +1437,7 @@ public class GameManager : MonoBehaviour
                     // A type mismatch plays the refusal sound and spends no step.
                     return;
                 }
+                player.weaponExp = 0;
                 view.ShowText.text = "";
                 player.ReCountAtk();
                 if(player.OnWeaponChange!=null)
@@ -1532,7 +1532,6 @@ public class GameManager : MonoBehaviour
             if(colliders[i].GetComponent<Player>())
             {
                 Player player = colliders[i].GetComponent<Player>();
-                player.clothExp = 0;
                 // Even cloth indices are Wu and odd ones Wen.
                 int whichsex = clothIcon.whichOne%2; 
                 if(player.characterDefine.Type == CharacterType.Wu &&whichsex<1)
@@ -1556,6 +1555,7 @@ public class GameManager : MonoBehaviour
                     SoundManager.instance.PlaySound(11);
                     return;
                 }
+                player.clothExp = 0;
                 view.ShowText.text = "";
                 player.ReCountDef();
                 if(player.OnClothChange!=null)

@@ -104,8 +104,9 @@ public class GameSceneTests : HostTest
         Assert.StartsWith(Model.weaponDic[6].Name, View.ShowText.text);
         Assert.Contains("攻击<color=blue>4</color>(满级<color=blue>8</color>)", View.ShowText.text);
 
+        Model.playerList[1].weaponExp = 250;
         Drag(wuWeapon, Model.playerList[1]);
-        Assert.Equal(-1, Model.playerList[1].weaponDefine.ID);
+        Assert.Equal((-1, 250), (Model.playerList[1].weaponDefine.ID, Model.playerList[1].weaponExp));
         Assert.Equal(4, Model.step);
 
         var liuBei = Model.playerList[0];
@@ -121,12 +122,16 @@ public class GameSceneTests : HostTest
     [Fact]
     public void ClothShopEquipsByTypeAndRecountsDefence()
     {
-        StartGame(ZhugeLiang);
+        StartGame(ZhugeLiang, LiuBei);
         Run("click OpenFuZhuangDian");
         var cloth = View.clothIcoms[0];
         cloth.whichOne = 3;
         Tap(cloth);
         Assert.Contains("防御<color=blue>4</color>(满级<color=blue>8</color>)", View.ShowText.text);
+        var wuHero = Model.playerList[1];
+        wuHero.clothExp = 250;
+        Drag(cloth, wuHero);
+        Assert.Equal((-1, 250), (wuHero.clothDefine.ID, wuHero.clothExp));
         var hero = Model.playerList[0];
         Drag(cloth, hero);
         Assert.IsType<Cloth04>(hero.clothDefine.cloth);
@@ -293,6 +298,11 @@ public class GameSceneTests : HostTest
         Assert.Equal(6, View.nameMon.Cast<Transform>().Count(t => t.GetComponent<UnityEngine.UI.Text>().text == name));
         Run("wait 4");
         Assert.False(View.bossView.gameObject.activeSelf);
+
+        foreach (var boss in Model.enemyList) (boss.battleAtk, boss.battleDef) = (0, 1);
+        for (int i = 0; i < 300 && Model.whichYear == year; i++) Run("wait 1");
+        Assert.Equal((year + 1, 0), (Model.whichYear, Engine.ErrorCount));
+        Assert.Equal(year == 60, View.losePanel.activeSelf);
     }
 
     [Fact]
