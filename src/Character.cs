@@ -124,8 +124,9 @@ public class Character : MonoBehaviour
             GameObject go = Instantiate(GameManager.instance.view.healNum);
             go.transform.position = transform.position + Hight;
             go.GetComponent<HealNum>().num.sprite = GameManager.instance.view.numSprites[num];
-            // Shrinks the recorded loss by the gain; AddDefMax also passes through here.
-            battleDefLoss -= num;
+            // The recorded loss is what the maximum lacks, as in Hurt; AddDefMax also passes
+            // through here.
+            battleDefLoss = battleDefMax - EndDef;
         }
 
         DefSp.sprite = GameManager.instance.view.numSprites[EndDef];

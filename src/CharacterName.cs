@@ -10,17 +10,16 @@ public class CharacterName : MonoBehaviour
     void Start()
     {
 
-        character.OnChangePlace += () => MovePlace();
-        character.OnPlayerDestory += () => OnPlayerDisable();
+        character.OnChangePlace += MovePlace;
+        character.OnPlayerDestory += OnPlayerDisable;
         MovePlace();
 
     }
 
     void OnDisable()
     {
-        // These lambdas are new instances and do not match the ones added in Start.
-        character.OnChangePlace -= () => MovePlace();
-        character.OnPlayerDestory -= () => OnPlayerDisable();
+        character.OnChangePlace -= MovePlace;
+        character.OnPlayerDestory -= OnPlayerDisable;
     }
 
     void OnPlayerDisable()

@@ -1042,10 +1042,10 @@ public class GameManager : MonoBehaviour
         }
        else
         {
-            // Panels are only deactivated, not destroyed, and the list is replaced.
+            // Panels are destroyed and the list is replaced.
             for (int i = model.propotyShowPanels.Count-1; i >=0 ; i--)
             {
-               model.propotyShowPanels[i].gameObject.SetActive(false);
+               Destroy(model.propotyShowPanels[i].gameObject);
             }
             model.propotyShowPanels = new List<PropotyShowPanel>();
             model.isShowPropoty = false; 
@@ -2119,11 +2119,11 @@ public class GameManager : MonoBehaviour
         view.NextDayPanel.SetActive(false);
         if(model.isShowPropoty == true)
         {
-              // Property panels are hidden and the list is reset, the same as the toggle in
+              // Property panels are destroyed and the list is reset, the same as the toggle in
               // OnShowPropotyButtonDown.
               for (int i = model.propotyShowPanels.Count-1; i >=0 ; i--)
               {
-                 model.propotyShowPanels[i].gameObject.SetActive(false);
+                 Destroy(model.propotyShowPanels[i].gameObject);
               }
               model.propotyShowPanels = new List<PropotyShowPanel>();
               model.isShowPropoty = false; 
@@ -3327,7 +3327,7 @@ public class GameManager : MonoBehaviour
                 for (int i = 0; i < enemy.enemyEquips.Count; i++)
                 {
                     var afterAttack = enemy.enemyEquips[i].OnAfterAttack(out var type);
-                    ShowBuff(enemy,player,type);
+                    ShowEnemyBuff(enemy,player,type);
                     if(afterAttack)
                         yield return new WaitForSeconds(0.51f);
                 }
@@ -3380,10 +3380,10 @@ public class GameManager : MonoBehaviour
                     ShowBuff(player,null,type7);
                     if(m2)
                         yield return new WaitForSeconds(0.51f);
-                    // When the fallen hero sat before the attack cursor, the cursor steps back by
-                    // one. Once the list closes the gap, the hero who was due next still attacks
-                    // next.
-                    if(model.whichPlayerInBattle<model.whichPlayerAttack)
+                    // When the fallen hero sat at or before the attack cursor (the hero who attacked
+                    // last), the cursor steps back by one. Once the list closes the gap, the hero
+                    // who was due next still attacks next.
+                    if(model.whichPlayerInBattle<=model.whichPlayerAttack)
                     {
                         model.whichPlayerAttack--;
                     }

@@ -223,8 +223,8 @@ public class GameSceneTests : HostTest
         Assert.Equal(2, Model.propotyShowPanels.Count);
         Assert.StartsWith("诸葛亮<文>", Model.propotyShowPanels[1].GetComponentInChildren<UnityEngine.UI.Text>().text);
         var panels = Model.propotyShowPanels.ToList();
-        Run("click OnShowPropotyButtonDown");
-        Assert.All(panels, p => Assert.False(p.gameObject.activeSelf));
+        Run("click OnShowPropotyButtonDown", "wait 0.1");
+        Assert.All(panels, p => Assert.False(p));
         Assert.Empty(Model.propotyShowPanels);
     }
 
