@@ -19,12 +19,6 @@ namespace HykbSingleFcm
     }
 }
 
-namespace TalriZo
-{
-    /// <summary>The same context under the name that TalriZo/ uses.</summary>
-    public class CymevanContext : HykbSingleFcm.HykbContext { }
-}
-
 namespace AppCheck
 {
     public static class CheckApkInstall

@@ -1,4 +1,5 @@
 using TalriZo.listener;
+using HykbSingleFcm;
 using LitJson;
 using UnityEngine;
 using UnityEngine.UI;
@@ -32,7 +33,7 @@ namespace TalriZo
                 .Call<AndroidJavaObject>("build");
             // Status results come back through listener, a Java proxy, so they can arrive on a
             // Java thread rather than Unity's main thread.
-            sdkClass.CallStatic("initSDK", CymevanContext.GetInstance().GetActivity(), unionFcmParam, listener);
+            sdkClass.CallStatic("initSDK", HykbContext.GetInstance().GetActivity(), unionFcmParam, listener);
   
         }
     }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using HykbSingleFcm;
 
 namespace TalriZo
 {
@@ -8,11 +9,11 @@ namespace TalriZo
         {
             // Android creates and shows toasts only on the UI thread, so the call is posted there
             // instead of running on Unity's thread.
-            CymevanContext.GetInstance().RunOnUIThread(new AndroidJavaRunnable(() =>
+            HykbContext.GetInstance().RunOnUIThread(new AndroidJavaRunnable(() =>
             {
                 AndroidJavaClass toastClass = new AndroidJavaClass("android.widget.Toast");
                 AndroidJavaObject toast = toastClass.CallStatic<AndroidJavaObject>("makeText",
-                    CymevanContext.GetInstance().GetActivity(), text, toastClass.GetStatic<int>("LENGTH_SHORT"));
+                    HykbContext.GetInstance().GetActivity(), text, toastClass.GetStatic<int>("LENGTH_SHORT"));
                 toast.Call("show");
             }));
         }
