@@ -309,9 +309,9 @@ public class GameManager : MonoBehaviour
         // Enemies arrive after 0.45 s, slightly sooner than heroes.
         yield return new WaitForSeconds(0.45f);
         Destroy(go);
-        var player = model.enemyList[model.enemyList.Count-1];
-        player.transform.position = place;        
-        if(player.OnChangePlace!=null)
+        var enemy = model.enemyList[model.enemyList.Count-1];
+        enemy.transform.position = place;        
+        if(enemy.OnChangePlace!=null)
         {
             model.enemyList[model.enemyList.Count-1].OnChangePlace();
         }
@@ -933,21 +933,20 @@ public class GameManager : MonoBehaviour
                 player.transform.position = model.currentPlayer.transform.position;
                 model.currentPlayer.transform.position = playerplace;
 
-                int playerList = player.placeInList;
-                int currentPlayerList = model.currentPlayer.placeInList;
-                Player temp = player;
+                int playerIndex = player.placeInList;
+                int currentPlayerIndex = model.currentPlayer.placeInList;
                 // Both list entries and both placeInList values are swapped, so list index and
                 // placeInList stay equal.
-                model.playerList[playerList] = model.currentPlayer;
-                model.playerList[currentPlayerList] = temp;
+                model.playerList[playerIndex] = model.currentPlayer;
+                model.playerList[currentPlayerIndex] = player;
 
-                model.playerList[playerList].placeInList = playerList;
-                model.playerList[currentPlayerList].placeInList = currentPlayerList; 
+                model.playerList[playerIndex].placeInList = playerIndex;
+                model.playerList[currentPlayerIndex].placeInList = currentPlayerIndex; 
 
                 model.currentPlayer = null;  
 
-                model.playerList[playerList].OnChangePlace();  
-                model.playerList[currentPlayerList].OnChangePlace();            
+                model.playerList[playerIndex].OnChangePlace();  
+                model.playerList[currentPlayerIndex].OnChangePlace();            
             }
         }
     }
@@ -2671,9 +2670,9 @@ public class GameManager : MonoBehaviour
                 whichWeapon = Random.Range(12, 18);
             }              
         }
-        var WeaponIcom = go.GetComponent<WeaponIcom>(); 
-        WeaponIcom.whichOne = whichWeapon;
-        WeaponIcom.sp.sprite = view.weapenIconSprites[whichWeapon];
+        var weaponIcom = go.GetComponent<WeaponIcom>(); 
+        weaponIcom.whichOne = whichWeapon;
+        weaponIcom.sp.sprite = view.weapenIconSprites[whichWeapon];
         float placex = Random.Range(-10.4f,10.4f);
         float placey = Random.Range(0.5f,4.0f);
         go.GetComponent<Icon>().originPlace = new Vector2(placex,placey);
@@ -2756,9 +2755,9 @@ public class GameManager : MonoBehaviour
             whichWeapon = 20;
         }
        
-        var WeaponIcom = go.GetComponent<WeaponIcom>(); 
-        WeaponIcom.whichOne = whichWeapon;
-        WeaponIcom.sp.sprite = view.weapenIconSprites[whichWeapon];
+        var weaponIcom = go.GetComponent<WeaponIcom>(); 
+        weaponIcom.whichOne = whichWeapon;
+        weaponIcom.sp.sprite = view.weapenIconSprites[whichWeapon];
 
         float placex = Random.Range(-10.4f,10.4f);
         float placey = Random.Range(0.5f,4.0f);
@@ -2923,9 +2922,9 @@ public class GameManager : MonoBehaviour
                     whichWeapon = Random.Range(12, 18);
                 }              
             }
-            var WeaponIcom = go.GetComponent<WeaponIcom>(); 
-            WeaponIcom.whichOne = whichWeapon;
-            WeaponIcom.sp.sprite = view.weapenIconSprites[whichWeapon];
+            var weaponIcom = go.GetComponent<WeaponIcom>(); 
+            weaponIcom.whichOne = whichWeapon;
+            weaponIcom.sp.sprite = view.weapenIconSprites[whichWeapon];
         }
         else if(chance<9)
         {
@@ -3073,9 +3072,9 @@ public class GameManager : MonoBehaviour
                         whichWeapon = Random.Range(12, 18);
                     }              
                 }
-                var WeaponIcom = go.GetComponent<WeaponIcom>(); 
-                WeaponIcom.whichOne = whichWeapon;
-                WeaponIcom.sp.sprite = view.weapenIconSprites[whichWeapon];
+                var weaponIcom = go.GetComponent<WeaponIcom>(); 
+                weaponIcom.whichOne = whichWeapon;
+                weaponIcom.sp.sprite = view.weapenIconSprites[whichWeapon];
             }
             else if(chance<9)
             {

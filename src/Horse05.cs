@@ -9,7 +9,7 @@ public class Horse05 : Horse
     /// Below 20% stamina, heals a third of the maximum clamped to 3..10; e.g. max 45 gives 15,
     /// clamped to 10.
     /// </summary>
-    public override bool OnBeHit(Character enemey, out int buffshow)
+    public override bool OnBeHit(Character enemy, out int buffshow)
     {
         //气力低于20%时，恢复气力上限的33%（3~10）
         if ((float)character.battleDef / (float)character.battleDefMax < 0.2f)

@@ -7,8 +7,7 @@ public class Weapon16 : Weapon
         // Values 0..14 give a 15% chance to set bAtk to 999.
         if (Random.Range(0, 100) < 15)
         {
-            int bDef = 999;
-            GameManager.instance.model.bAtk = bDef;
+            GameManager.instance.model.bAtk = 999;
             buffshow = 1;
             return true;
         }
