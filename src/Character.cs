@@ -378,7 +378,7 @@ public class Character : MonoBehaviour
 
             return;
         }
-        GameObject go = Instantiate(GameManager.instance.view.shield, shieldMon);
+        Instantiate(GameManager.instance.view.shield, shieldMon);
         isShield = true;
 
     }

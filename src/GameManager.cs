@@ -188,7 +188,7 @@ public class GameManager : MonoBehaviour
             if(player.isCut==true)
             {
                 player.characterDefine.CharacterSex = Sex.Woman;
-                player.BodySp.sprite = player.BodySp.sprite = view.womanSprite;
+                player.BodySp.sprite = view.womanSprite;
                 if(player.characterDefine.Name.Equals("小爆哥"))
                 {
                     foreach (Transform item in view.nameMon)
@@ -341,7 +341,7 @@ public class GameManager : MonoBehaviour
         player.characterDefine.Type = characterDefine.Type;
         // Once any Wen hero is recruited, wenwu becomes 1. WuqiAdds and YifuAdds read it to pick
         // drops of the matching type.
-        if(characterDefine.Type == (CharacterType)System.Enum.Parse(typeof(CharacterType), "Wen"))
+        if(characterDefine.Type == CharacterType.Wen)
             wenwu =1;
         player.characterDefine.CharacterSex = characterDefine.CharacterSex;
 
@@ -841,7 +841,6 @@ public class GameManager : MonoBehaviour
 
         model.gameState = "普通状态";
         view.upPanel.SetActive(true);
-        view.DownUImon.SetActive(true);
         view.DownUImon.SetActive(true);
         model.whichYear++;
         // The new year's steps are year+4, capped at 12. Moving into year 5 gives 9, and year 8
@@ -2107,7 +2106,7 @@ public class GameManager : MonoBehaviour
                 ShowLosePanel();
                 return;
             }
-            GameObject obj = Instantiate<GameObject>(view.NoplayerWarn);
+            Instantiate(view.NoplayerWarn);
             CloseNextDayPanel();
             return;
         }
@@ -2269,9 +2268,8 @@ public class GameManager : MonoBehaviour
             model.usedCharacter.Clear();
             for (int i = 0; i < enemyCount; i++)
             {
-                int whichone = i;
                 // Only slots 0 to 4 map to table fields. A Num above 5 adds no more enemies.
-                switch (whichone)
+                switch (i)
                 {
                     case 0:
                         AddWeiEnemy(guanka.one);
@@ -2299,7 +2297,7 @@ public class GameManager : MonoBehaviour
         }
         
         // The start banner shows for 1.1 s before equipment hooks begin.
-        GameObject obj = Instantiate<GameObject>(view.ShowStartBattle);
+        Instantiate(view.ShowStartBattle);
         yield return new WaitForSeconds(1.1f);
         StartCoroutine(StartEquipment());
     }
@@ -2746,11 +2744,11 @@ public class GameManager : MonoBehaviour
         int whichWeapon = Random.Range(18, view.weapenIconSprites.Count);
         // With a Wen hero on the team, a Wu roll is replaced by weapon 21. Otherwise a Wen roll is
         // replaced by weapon 20.
-        if(wenwu==1&&((string)model.weaponJsonData[whichWeapon]["Type"]).ToString()=="Wu")
+        if(wenwu==1&&(string)model.weaponJsonData[whichWeapon]["Type"]=="Wu")
         {
             whichWeapon = 21;
         }
-        if(wenwu==0&&((string)model.weaponJsonData[whichWeapon]["Type"]).ToString()=="Wen")
+        if(wenwu==0&&(string)model.weaponJsonData[whichWeapon]["Type"]=="Wen")
         {
             whichWeapon = 20;
         }
@@ -2772,11 +2770,11 @@ public class GameManager : MonoBehaviour
          GameObject go = Instantiate(view.winAddIcons[2]); 
         int whichCloth = Random.Range(6, view.clothIconSprites.Count);
          // The same swap for cloth: 7 when wenwu is 1, 8 when it is 0.
-         if(wenwu==1&&((string)model.clothJsonData[whichCloth]["Type"]).ToString()=="Wu")
+         if(wenwu==1&&(string)model.clothJsonData[whichCloth]["Type"]=="Wu")
         {
             whichCloth = 7;
         }
-        if(wenwu==0&&((string)model.clothJsonData[whichCloth]["Type"]).ToString()=="Wen")
+        if(wenwu==0&&(string)model.clothJsonData[whichCloth]["Type"]=="Wen")
         {
             whichCloth = 8;
         }             
@@ -3452,7 +3450,7 @@ public class GameManager : MonoBehaviour
         }
        
         
-        GameObject go = Instantiate<GameObject>(view.ShowWinBattle);
+        Instantiate(view.ShowWinBattle);
         // Resets the camera in case a battle effect moved it.
         Camera.main.transform.position = new Vector3(0,0,-10);
         yield return new WaitForSeconds(2.0f);

@@ -20,8 +20,7 @@ public class Weapon13 : Weapon
         }
 
         // Scales bAtk to 55% with truncation, e.g. 10 becomes 5.
-        int bAtk = (int)(GameManager.instance.model.bAtk * 0.55f);
-        GameManager.instance.model.bAtk = bAtk;
+        GameManager.instance.model.bAtk = (int)(GameManager.instance.model.bAtk * 0.55f);
         buffshow = 0;
         return false;
     }

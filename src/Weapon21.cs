@@ -20,8 +20,7 @@ public class Weapon21 : Weapon
         }
 
         // Scales bAtk to 35% with truncation, e.g. 10 becomes 3.
-        int bAtk = (int)(GameManager.instance.model.bAtk * 0.35f);
-        GameManager.instance.model.bAtk = bAtk;
+        GameManager.instance.model.bAtk = (int)(GameManager.instance.model.bAtk * 0.35f);
         buffshow = 0;
         return false;
     }
