@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The jobs of the game scene (scene 3), driven by the host's typed commands.</summary>
+/// <summary>What the game scene (scene 3) does, driven by the host's typed commands.</summary>
 public class GameSceneTests : HostTest
 {
     const int LiuBei = 0, GuanYu = 3, ZhangFei = 4, ZhugeLiang = 8;

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules of the run that the jobs rest on: effect objects, a hero's recount, the stage tables.</summary>
+/// <summary>The rules that a run rests on: effect objects, a hero's recount, the stage tables.</summary>
 public class RunRulesTests : HostTest
 {
     [Fact]
