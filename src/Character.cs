@@ -68,10 +68,10 @@ public class Character : MonoBehaviour
     /// Adds or subtracts attack and clamps the result to 0..30, e.g. 29 + 4 gives 30 and 1 - 3
     /// gives 0.
     /// </summary>
-    public void AddAtk(int damage)
+    public void AddAtk(int num)
     {
         int startAtk = battleAtk;
-        int endAtk = battleAtk + damage;
+        int endAtk = battleAtk + num;
         if (endAtk < 0)
         {
             endAtk = 0;
@@ -352,14 +352,14 @@ public class Character : MonoBehaviour
     /// Changes the maximum and current stamina by the same amount, each clamped to 1..60, e.g. max
     /// 58 + 6 gives 60.
     /// </summary>
-    public void AddDefMax(int damage)
+    public void AddDefMax(int num)
     {
 
         int startDef = battleDef;
-        battleDefMax += damage;
+        battleDefMax += num;
         if (battleDefMax > 60) this.battleDefMax = 60;
         else if (battleDefMax < 1) this.battleDefMax = 1;
-        battleDef += damage;
+        battleDef += num;
         if (this.battleDef > 60) this.battleDef = 60;
         else if (this.battleDef < 1) this.battleDef = 1;
 

@@ -1412,8 +1412,8 @@ public class GameManager : MonoBehaviour
                 Player player = colliders[i].GetComponent<Player>();
                 // Within each block of 6 weapon indices, positions 0 to 2 are Wu weapons and 3 to
                 // 5 are Wen weapons. Index 8 gives 2, a Wu weapon.
-                int whichsex = weaponIcom.whichOne%6; 
-                if(player.characterDefine.Type == CharacterType.Wu &&whichsex<3)
+                int whichType = weaponIcom.whichOne%6; 
+                if(player.characterDefine.Type == CharacterType.Wu &&whichType<3)
                 {
                      player.weaponDefine = model.GetWeapon(weaponIcom.whichOne);
                      player.weaponDefine.weapon.character =player;
@@ -1421,7 +1421,7 @@ public class GameManager : MonoBehaviour
                      weaponIcom.gameObject.SetActive(false);
                      SoundManager.instance.PlaySound(10);
                 }
-                else if(player.characterDefine.Type == CharacterType.Wen&&whichsex>=3)
+                else if(player.characterDefine.Type == CharacterType.Wen&&whichType>=3)
                 {
                      player.weaponDefine = model.GetWeapon(weaponIcom.whichOne);
                      player.weaponDefine.weapon.character =player;
@@ -1531,8 +1531,8 @@ public class GameManager : MonoBehaviour
             {
                 Player player = colliders[i].GetComponent<Player>();
                 // Even cloth indices are Wu and odd ones Wen.
-                int whichsex = clothIcon.whichOne%2; 
-                if(player.characterDefine.Type == CharacterType.Wu &&whichsex<1)
+                int whichType = clothIcon.whichOne%2; 
+                if(player.characterDefine.Type == CharacterType.Wu &&whichType<1)
                 {
                      player.clothDefine = model.GetCloth(clothIcon.whichOne);
                      player.clothDefine.cloth.character =player;
@@ -1540,7 +1540,7 @@ public class GameManager : MonoBehaviour
                      clothIcon.gameObject.SetActive(false);
                      SoundManager.instance.PlaySound(10);
                 }
-                else if(player.characterDefine.Type == CharacterType.Wen&&whichsex>=1)
+                else if(player.characterDefine.Type == CharacterType.Wen&&whichType>=1)
                 {
                      player.clothDefine = model.GetCloth(clothIcon.whichOne);
                      player.clothDefine.cloth.character =player;
@@ -3143,10 +3143,10 @@ public class GameManager : MonoBehaviour
                 horseIcon.sp.sprite = view.horseIconSprites[whichHorse];
                 horseIcon.rate = Random.Range(0, 4);
             }
-            float porminus = 3;
+            float space = 3;
             // Loot lies in a row 3 apart at y = 2.5. For 4 drops, 4/2 is 2 and the x values are
             // -4.5, -1.5, 1.5, 4.5.
-            float placex = (i-winaddcount/2+0.5f)*porminus;
+            float placex = (i-winaddcount/2+0.5f)*space;
             go.GetComponent<Icon>().originPlace = new Vector2(placex,2.5f);
             go.transform.DOJump( new Vector3(placex,2.5f,0.0f),6f,1,0.6f);
             SoundManager.instance.PlaySound(10);
